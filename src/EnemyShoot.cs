@@ -1,0 +1,34 @@
+/*
+ * Fires one bullet from two units ahead once timeToShoot has counted down to zero, pushing it with
+ * a fixed force of 1000.
+ */
+using UnityEngine;
+
+public class EnemyShoot : MonoBehaviour {
+	private float timeCounter;
+	
+	public float timeToShoot = 5;
+	
+	public Transform bullet;
+	public float bulletSpeed = 1000;
+	
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		timeToShoot -= Time.deltaTime;
+		
+		if(timeToShoot <= 0)
+			ShootingFunction();
+	}
+	
+	public void ShootingFunction()
+	{
+		Transform bulletClone = (Transform)Instantiate (bullet, transform.position + transform.forward * 2,transform.rotation);
+		bulletClone.rigidbody.AddForce(bulletClone.transform.forward * 1000);
+				
+		timeCounter = timeToShoot;
+	}
+}

@@ -1,0 +1,16 @@
+/*
+ * Shows the shared player health as text every frame.
+ */
+using UnityEngine;
+
+public class HealthCounter : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		var health = GlobalVars.playerHealth;
+		guiText.text = "Vida: " + health;
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+// Attribute that makes the class serializable to show us all fields
+[System.Serializable]
+public class HighScoreCounter : MonoBehaviour {
+	
+	// Use for initialization
+	public virtual void Start () {
+	}
+	
+	// Update is called once per frame
+	public virtual void Update () {
+		// Show the score and the high score
+		int counter = GlobalVars.score;
+		int high = GlobalVars.highScore;
+		
+		guiText.text = "Puntuacion: "+ counter + "\n HighScore: " + high;
+	}
+	
+	public virtual void Main () {
+		// Virtual functions need an implementation to compile
+	}
+}
