@@ -56,6 +56,13 @@ public class PlayerHealthScript : MonoBehaviour {
 			GlobalVars.playerDetected = true;
 		}
 		
+		// Pause the game when the player press ESC, but not once the panete is dead (ESC goes to the menu then)
+		if (Input.GetKeyDown(KeyCode.Escape) && !GlobalVars.isPaused && !GlobalVars.paneteDead) {
+			Time.timeScale = 0;
+			GlobalVars.isPaused = true;
+			Instantiate(pauseGUI, textPosition, pauseRotation);
+		}
+		
 	}
 	
 	public virtual IEnumerator  SetInmuneTime() {
