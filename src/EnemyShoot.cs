@@ -1,6 +1,6 @@
 /*
- * Fires one bullet from two units ahead once timeToShoot has counted down to zero, pushing it with
- * a fixed force of 1000.
+ * Fires one bullet from two units ahead every timeToShoot seconds, counted down on timeCounter,
+ * pushing it with a fixed force of 1000.
  */
 using UnityEngine;
 
@@ -14,13 +14,14 @@ public class EnemyShoot : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		timeCounter = timeToShoot;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		timeToShoot -= Time.deltaTime;
+		timeCounter -= Time.deltaTime;
 		
-		if(timeToShoot <= 0)
+		if(timeCounter <= 0)
 			ShootingFunction();
 	}
 	
