@@ -107,7 +107,7 @@ public static class Levels
         return panete;
     }
 
-    static GameObject Make(string name, string tag = "Untagged", float radius = 0, bool trigger = false, Vector3 at = default)
+    public static GameObject Make(string name, string tag = "Untagged", float radius = 0, bool trigger = false, Vector3 at = default)
     {
         var g = new GameObject(name) { tag = tag };
         g.transform.position = at;

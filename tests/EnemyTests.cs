@@ -118,7 +118,7 @@ public class EnemyTests
         Assert.True(Game.All("enemyWeapon(Clone)").Single().GetComponent<Rigidbody>().velocity.magnitude > 0);
 
         var swimmer = Game.Enemy(new Vector3(10, 1, 10));
-        Game.Solid("water", "Water", new Vector3(10, 1, 10));
+        Levels.Make("water", "Water", 0.5f, at: new Vector3(10, 1, 10));
         Game.Run(Game.Frame);
         Assert.True(swimmer == null);
         Assert.Equal(1, GlobalVars.score);
@@ -147,9 +147,9 @@ public class EnemyTests
         Game.Spawn(EnemyBullet, new Vector3(50, 0, 0));
         Game.Spawn(EnemyBullet, new Vector3(-20, 0, 0)).GetComponent<BasicEnemyBulletScript>().destroyDistance = 10;
         Game.Spawn(EnemyBullet, new Vector3(0, 0, -30));
-        Game.Solid("Terrain", "Untagged", new Vector3(0, 0, -30));
+        Levels.Make("Terrain", "Untagged", 0.5f, at: new Vector3(0, 0, -30));
         Game.Spawn(EnemyBullet, new Vector3(0, 0, -40));
-        Game.Solid("rock", "Enemy", new Vector3(0, 0, -40));
+        Levels.Make("rock", "Enemy", 0.5f, at: new Vector3(0, 0, -40));
         Game.Run(Game.Frame);
         Assert.Equal(50, Game.All("enemyBullet(Clone)").Single().transform.position.x);
         Game.Run(4.8f);

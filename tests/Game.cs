@@ -61,15 +61,6 @@ static class Game
 
     public static T Spawn<T>(T prefab, Vector3 at) where T : UnityEngine.Object => (T)UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity);
 
-    // A plain object with a collider, such as terrain or water.
-    public static GameObject Solid(string name, string tag, Vector3 at, float radius = 0.5f)
-    {
-        var g = new GameObject(name) { tag = tag };
-        g.transform.position = at;
-        g.AddComponent<Collider>().radius = radius;
-        return g;
-    }
-
     public static BasicEnemyScript Enemy(Vector3 at) => Spawn(The<BasicSpawnerScript>().enemy, at).GetComponent<BasicEnemyScript>();
 
     // Brings the panete with a score of 50 and runs its first frame.

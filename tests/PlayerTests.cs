@@ -143,7 +143,7 @@ public class PlayerTests
     {
         Game.Start();
         Game.Player.transform.rotation = Quaternion.Euler(0, 180, 0);
-        var terrain = Game.Solid("Terrain", "Untagged", new Vector3(0, 1, -6));
+        var terrain = Levels.Make("Terrain", "Untagged", 0.5f, at: new Vector3(0, 1, -6));
         Game.Press("Fire1");
         Game.Run(0.3f);
         Assert.Empty(Game.All("bullet(Clone)"));
