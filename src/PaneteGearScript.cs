@@ -161,7 +161,7 @@ public class PaneteGearScript : MonoBehaviour {
 				Instantiate(paneteDiesSound, transform.position, transform.rotation);
 				
 				// All explode
-				for (i = 1; i <= 4; i++) {
+				for (i = 0; i <= 5; i++) {
 					Instantiate(paneteDiesEffect, explosions[i].transform.position, explosions[i].transform.rotation);
 				}
 				

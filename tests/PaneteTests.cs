@@ -82,7 +82,7 @@ public class PaneteTests
         Assert.True(panete == null);
         Assert.True(GlobalVars.paneteDead);
         Assert.Single(Game.All("paneteDiesSound(Clone)"));
-        Assert.Equal(4, Game.All("paneteDiesEffect(Clone)").Count);
+        Assert.Equal(6, Game.All("paneteDiesEffect(Clone)").Count);
         Assert.Contains("REINICIO EN 10", Game.Texts);
         Assert.True(enemy == null);
         Assert.Null(GameObject.Find("enemySpawner"));
