@@ -11,8 +11,7 @@ public class AmmoCounter : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		var currentAmmo = GlobalVars.currentAmmo;
-		guiText.text = "Cargador: " + currentAmmo;
+		guiText.text = "Cargador: " + GlobalVars.currentAmmo;
 		
 		if(GlobalVars.playerHealth == 0)
 			Destroy(gameObject);

@@ -10,7 +10,6 @@ public class HealthCounter : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		var health = GlobalVars.playerHealth;
-		guiText.text = "Vida: " + health;
+		guiText.text = "Vida: " + GlobalVars.playerHealth;
 	}
 }

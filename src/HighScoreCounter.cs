@@ -11,10 +11,7 @@ public class HighScoreCounter : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		// Show the score and the high score
-		int counter = GlobalVars.score;
-		int high = GlobalVars.highScore;
-		
-		guiText.text = "Puntuacion: "+ counter + "\n HighScore: " + high;
+		guiText.text = "Puntuacion: "+ GlobalVars.score + "\n HighScore: " + GlobalVars.highScore;
 	}
 	
 	public virtual void Main () {

@@ -11,9 +11,7 @@ public class MagazineCounter : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		// Show the total ammo
-		int magazineAmmo = GlobalVars.magazineAmmo;
-		
-		guiText.text = "Municion total: "+ magazineAmmo;
+		guiText.text = "Municion total: "+ GlobalVars.magazineAmmo;
 	}
 	
 	public virtual void Main () {

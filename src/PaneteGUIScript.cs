@@ -15,9 +15,7 @@ public class PaneteGUIScript : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		// Show the panete's health GUI
-		double health = paneteDamage.paneteHealth;
-		
-		guiText.text = "Boss Health: "+ health;
+		guiText.text = "Boss Health: "+ paneteDamage.paneteHealth;
 	}
 	
 	public virtual void Main () {

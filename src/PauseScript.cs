@@ -11,8 +11,7 @@ public class PauseScript : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		// Unpause when you press the pause button again
-		bool exec = true;
-		if (Input.GetKeyDown(KeyCode.Escape) && GlobalVars.isPaused == exec) {
+		if (Input.GetKeyDown(KeyCode.Escape) && GlobalVars.isPaused) {
 			// Restore normal time and unpause the game
 			Time.timeScale = 1;
 			GlobalVars.isPaused = false;

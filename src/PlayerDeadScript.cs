@@ -12,7 +12,7 @@ public class PlayerDeadScript : MonoBehaviour {
 		textPosition.x=0.5f;
 		textPosition.y=0.5f;
 		textPosition.z=0;
-		GameObject createdTxt = (GameObject)Instantiate(deadText, textPosition, transform.rotation); 
+		Instantiate(deadText, textPosition, transform.rotation);
         counter = 10;
 	}
 	

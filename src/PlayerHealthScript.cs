@@ -39,7 +39,7 @@ public class PlayerHealthScript : MonoBehaviour {
 		statsPosition.x=0.05f;
 		statsPosition.y=0.2f;
 		statsPosition.z=0;
-		GameObject statText = (GameObject)Instantiate(statScreen, statsPosition, transform.rotation); 
+		Instantiate(statScreen, statsPosition, transform.rotation);
 		
 		// Disable cursor
 		Screen.showCursor = false;
@@ -92,7 +92,7 @@ public class PlayerHealthScript : MonoBehaviour {
 	public virtual void CheckPlayerHit() {
 		// Display blood screen
 		if (bloodCreated < 15 && hit) {
-			GameObject instBlood = (GameObject)Instantiate(bloodScreen, textPosition, transform.rotation); 
+			Instantiate(bloodScreen, textPosition, transform.rotation);
 			bloodCounter = 4;
 			bloodCreated++;
 			hit = false; // Always set false

@@ -11,9 +11,7 @@ public class PointCounter : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		// Show the score
-		int counter = GlobalVars.score;
-		
-		guiText.text = "Puntos: "+ counter;
+		guiText.text = "Puntos: "+ GlobalVars.score;
 	}
 	
 	public virtual void Main () {

@@ -125,8 +125,7 @@ public class ShootScript : UnityEngine.MonoBehaviour
                 // The flag is set before the wait so that Update stops firing and later reload
                 // calls are skipped during the delay.
                 reloading = true;
-                UnityEngine.GameObject holdGUI =
-                    ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(reloadGUI, positionGUI, transform.rotation));
+                UnityEngine.Object.Instantiate(reloadGUI, positionGUI, transform.rotation);
                 yield return new UnityEngine.WaitForSeconds(4);
                 // The amount taken is computed after the wait, from the clip count at that moment.
                 GlobalVars.magazineAmmo -= GlobalVars.maxCurrentAmmo - GlobalVars.currentAmmo;
