@@ -259,7 +259,7 @@ public class BasicEnemyScript : MonoBehaviour {
 	{
 		// The bullet starts one unit ahead and half a unit up, and is pushed forward with a force
 		// of 800.
-		Transform bulletClone = (Transform)Instantiate (bullet,transform.position + transform.forward + transform.up/2 ,transform.rotation);;
+		Transform bulletClone = (Transform)Instantiate (bullet,transform.position + transform.forward + transform.up/2 ,transform.rotation);
 		bulletClone.rigidbody.AddForce(transform.forward * 800);
 		
 		GameObject mu = (GameObject)Instantiate(muzzleFlash,shootArea.position,shootArea.rotation);

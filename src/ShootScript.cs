@@ -6,7 +6,6 @@
  * read by both methods, and it blocks firing and a second reload until the wait ends.
  */
 using System;
-using System.Collections.Generic;
 [Serializable]
 public class ShootScript : UnityEngine.MonoBehaviour
 {
@@ -39,8 +38,8 @@ public class ShootScript : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        positionGUI.x = ((float)0.5);
-        positionGUI.y = ((float)0.48);
+        positionGUI.x = 0.5f;
+        positionGUI.y = 0.48f;
         positionGUI.z = 0;
         // These overwrite the shared counts on every start, giving 120 rounds in reserve and a
         // full clip of 30.
