@@ -65,8 +65,8 @@ public class BasicEnemyBulletScript : MonoBehaviour {
 			GlobalVars.playerHealth -= bulletDamage;
 			((PlayerHealthScript)collider.gameObject.GetComponent(typeof(PlayerHealthScript))).hit = true;
 			
-			GameObject i = (GameObject)Instantiate (impactSound,collider.transform.position,collider.transform.rotation);
-			i.transform.parent = collider.transform;
+			GameObject createdSound = (GameObject)Instantiate (impactSound,collider.transform.position,collider.transform.rotation);
+			createdSound.transform.parent = collider.transform;
 			Destroy(gameObject);
 		}
 	}

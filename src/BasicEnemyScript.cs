@@ -26,7 +26,7 @@ public class BasicEnemyScript : MonoBehaviour {
 	
 	//Timers
 	private float counter = 0f;
-	private float counter2 = 0f;
+	private float directionCounter = 0f;
 	
 	//State variables
 	public int isMoving = 0;
@@ -184,8 +184,8 @@ public class BasicEnemyScript : MonoBehaviour {
 		if(soundCounter <= 0){
 			soundCounter = Random.Range(3f,10f);
 		
-			GameObject i = (GameObject)Instantiate(playSounds,transform.position,transform.rotation);
-			i.transform.parent = transform;
+			GameObject createdSound = (GameObject)Instantiate(playSounds,transform.position,transform.rotation);
+			createdSound.transform.parent = transform;
 		}
 	}
 	
@@ -215,26 +215,26 @@ public class BasicEnemyScript : MonoBehaviour {
 	
 	public void SetRandomDirection()
 	{
-		counter2 += Time.deltaTime;
+		directionCounter += Time.deltaTime;
 		
-		if(counter2 >= 5)
+		if(directionCounter >= 5)
 		{	
 			float random = Random.Range(0.0f,6.0f);
 			
 			if(random >= 4)
 			{
 				rotation = 0;
-				counter2 = 0;
+				directionCounter = 0;
 			}
 			else if(random >= 2 && random < 4)
 			{
 				rotation = 1;
-				counter2 = 0;
+				directionCounter = 0;
 			}
 			else
 			{
 				rotation = -1;
-				counter2 = 0;
+				directionCounter = 0;
 			}
 		}
 		
@@ -248,8 +248,8 @@ public class BasicEnemyScript : MonoBehaviour {
 			// Leaves a ragdoll and throws the weapon copy forward and slightly right before
 			// counting the kill.
 			Instantiate(enemyRagdoll,transform.position, transform.rotation);
-			Transform wepragdol = (Transform)Instantiate(enemyWeapon,transform.position + transform.forward * 2, transform.rotation);
-			   	wepragdol.rigidbody.AddForce(transform.forward * 80 + transform.right * 30);
+			Transform weaponRagdoll = (Transform)Instantiate(enemyWeapon,transform.position + transform.forward * 2, transform.rotation);
+			   	weaponRagdoll.rigidbody.AddForce(transform.forward * 80 + transform.right * 30);
 			GlobalVars.score += 1;
 			Destroy (gameObject); 
 		}
@@ -262,18 +262,18 @@ public class BasicEnemyScript : MonoBehaviour {
 		Transform bulletClone = (Transform)Instantiate (bullet,transform.position + transform.forward + transform.up/2 ,transform.rotation);
 		bulletClone.rigidbody.AddForce(transform.forward * 800);
 		
-		GameObject mu = (GameObject)Instantiate(muzzleFlash,shootArea.position,shootArea.rotation);
-		GameObject so = (GameObject)Instantiate(shootingSound,shootArea.position,shootArea.rotation);
+		GameObject createdFlash = (GameObject)Instantiate(muzzleFlash,shootArea.position,shootArea.rotation);
+		GameObject createdSound = (GameObject)Instantiate(shootingSound,shootArea.position,shootArea.rotation);
 		
 		numberOfShots += 1;
 		randomShots = Random.Range(3,9);
 		randomShotsMoving = Random.Range(1,5);
 		
-		if(mu)
-      		mu.transform.parent = shootArea;
+		if(createdFlash)
+      		createdFlash.transform.parent = shootArea;
 			
-		if(so)
-      		so.transform.parent = shootArea;
+		if(createdSound)
+      		createdSound.transform.parent = shootArea;
 		
 		if(Vector3.Distance(transform.position, playerObject.transform.position) < distanceForShooting)
 		{
@@ -309,8 +309,8 @@ public class BasicEnemyScript : MonoBehaviour {
 			enemyHealth -= ((BasicBulletScript)collider.gameObject.GetComponent(typeof(BasicBulletScript))).bulletDamage;
 			
 			Instantiate (blood,transform.position,transform.rotation);
-			GameObject i = (GameObject)Instantiate (hitSound,transform.position,transform.rotation);
-			i.transform.parent = transform;
+			GameObject createdSound = (GameObject)Instantiate (hitSound,transform.position,transform.rotation);
+			createdSound.transform.parent = transform;
 			
 			Destroy(collider.gameObject);
 		}
