@@ -1,6 +1,6 @@
 /*
  * Fires one bullet from two units ahead every timeToShoot seconds, counted down on timeCounter,
- * pushing it with a fixed force of 1000.
+ * pushing it with a force of bulletSpeed.
  */
 using UnityEngine;
 
@@ -28,7 +28,7 @@ public class EnemyShoot : MonoBehaviour {
 	public void ShootingFunction()
 	{
 		Transform bulletClone = (Transform)Instantiate (bullet, transform.position + transform.forward * 2,transform.rotation);
-		bulletClone.rigidbody.AddForce(bulletClone.transform.forward * 1000);
+		bulletClone.rigidbody.AddForce(bulletClone.transform.forward * bulletSpeed);
 				
 		timeCounter = timeToShoot;
 	}
